@@ -28,6 +28,20 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma
 			_numberOfOffsetsAttributes = AttributeUtility.GetAttributeFromTag(attributes, _numberOffsetsAttributeTag);
 		}
 
+		public IEnumerable<IDictionary<string, int>> GetSelectors()
+		{
+			// One selector per offset index below the current Number of Offsets, so zero offsets
+			// gives none.
+			var numberOfOffsets = System.Convert.ToInt32(_numberOfOffsetsAttributes.Value);
+			var selectors = new List<IDictionary<string, int>>();
+			for (int offsetIndex = 0; offsetIndex < numberOfOffsets; offsetIndex++)
+			{
+				selectors.Add(GetOffsetDictionary(_baseSelectorString, offsetIndex, _offsetSpecifier));
+			}
+
+			return selectors;
+		}
+
 		private static IDictionary<string, int> GetOffsetDictionary(Dictionary<string, int> offsetBaseSelectorString, int offsetIndex, string offsetSpecifier)
 		{
 			// The base dictionary is copied, so it is never modified. The offset key is then set

@@ -6,7 +6,7 @@ using NationalInstruments.InstrumentFramework.RFSigAn;
 namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma
 {
 	/// <summary>
-	/// Shows a setting only when channel configuration mode is Code, and only if the base checker
+	/// Shows a setting only when channel configuration mode is User Defined, and only if the base checker
 	/// already leaves it visible.
 	/// </summary>
 	public sealed class ChannelConfigurationModeStateChecker : BaseEnabledStateChecker
@@ -23,7 +23,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma
 				// to something other than EnumAttribute<long>.
 				_channelConfigurationModeAttribute = _channelConfigurationModeAttribute ?? (EnumAttribute<long>)AttributeUtility.GetAttributeFromTag(attributes, _channelConfigurationModeAttributeTag);
 				// Only visibility is narrowed; enabled keeps the value the base checker gave it.
-				visible = _channelConfigurationModeAttribute.CurrentValue == (long)ModAccChannelConfigurationMode.Code;
+				visible = _channelConfigurationModeAttribute.CurrentValue == (long)ChannelConfigurationModeEnum.UserDefined;
 			}
 		}
 

@@ -6,7 +6,7 @@ using NationalInstruments.InstrumentFramework.RFSigAn;
 namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma
 {
 	/// <summary>
-	/// Shows a setting only when midamble auto-detection mode is Auto, and only after the base
+	/// Shows a setting only when midamble auto-detection mode is Midamble Shift, and only after the base
 	/// checker allows it.
 	/// </summary>
 	public sealed class MidambleAutoDetectionModeStateChecker : BaseEnabledStateChecker
@@ -23,7 +23,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma
 				// type makes this fail rather than hide the setting.
 				_midambleAutoDetectionModeAttribute = _midambleAutoDetectionModeAttribute ?? (EnumAttribute<long>)AttributeUtility.GetAttributeFromTag(attributes, _midambleAutoDetectionModeAttributeTag);
 				// Enabled is left as the base checker set it.
-				visible = _midambleAutoDetectionModeAttribute.CurrentValue == (long)ModAccMidambleAutoDetectionMode.Auto;
+				visible = _midambleAutoDetectionModeAttribute.CurrentValue == (long)MidambleAutoDetectionModeEnum.MidambleShift;
 			}
 		}
 

@@ -129,7 +129,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to TDS-CDMA.
+        ///   Looks up a localized string similar to TD-SCDMA.
         /// </summary>
         internal static string TdscdmaLabel {
             get {

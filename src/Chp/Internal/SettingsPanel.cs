@@ -1,0 +1,71 @@
+namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Chp.Internal
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using NationalInstruments.InstrumentFramework.RFSigAn;
+    using NationalInstruments.InstrumentFramework.RFSigAn.Resources;
+
+    /// <summary>
+    /// Lays out CHP settings in two tiers as OBW's are: tier 1 shows sweep time and averaging, tier 2
+    /// groups RBW, sweep time, averaging and advanced options.
+    /// </summary>
+    internal sealed class SettingsPanel : IMeasurementSettingsPanelMultipleMeasurements
+    {
+        private const string RBWGroup = "RBW";
+        private const string SweepTimeGroup = "Sweep Time";
+        private const string AveragingGroup = "Averaging";
+        private const string AdvancedGroup = "Advanced";
+
+        private static readonly AttributeTag[][] _tier1Tags = {
+                new [] {
+                    AttributeTag.CHP_Averaging_Enabled,
+                    AttributeTag.CHP_Averaging_Count,
+                },
+            };
+
+        private static readonly List<(string AutoTag, string ManualTag)> _tier2RBWTagsWithAutoSwitch = new List<(string, string)>()
+        {
+            (AttributeTag.CHP_RBWFilter_AutoBandwidth.ToString(), AttributeTag.CHP_RBWFilter_Bandwidth.ToString())
+        };
+
+        private static readonly List<(string AutoTag, string ManualTag)> _sweepTimeTagsWithAutoSwitch = new List<(string, string)>()
+        {
+            (AttributeTag.CHP_SweepTime_Auto.ToString(), AttributeTag.CHP_SweepTime_Interval.ToString())
+        };
+
+        private static readonly Dictionary<string, IList<string>> _tier2TagsByGroup = new Dictionary<string, IList<string>>
+        {
+            { AveragingGroup, new[] { AttributeTag.CHP_Averaging_Enabled, AttributeTag.CHP_Averaging_Count, AttributeTag.CHP_Averaging_Type }.Select(x => x.ToString()).ToList() },
+            { AdvancedGroup, new[] { AttributeTag.CHP_AllTracesEnabled }.Select(x => x.ToString()).ToList() }
+        };
+
+        public IEnumerable<IViewModelAttribute> CreateTier1ViewModelAttributes(ITierOneSettingsPanelBuilder tierOneSettingsPanelBuilder, Dictionary<string, IDriverAttribute> attributeDictionary, Dictionary<string, IRepeatedAttributesCollection> attributeCollectionDictionary)
+        {
+            var viewModelAttributes = new List<IViewModelAttribute>();
+            viewModelAttributes.AddRange(tierOneSettingsPanelBuilder.CreateAutoCompositeViewModelAttributes(attributeDictionary, _sweepTimeTagsWithAutoSwitch));
+            viewModelAttributes.AddRange(tierOneSettingsPanelBuilder.CreateViewModelAttributesFromTags(_tier1Tags.Select(row => row.Select(column => column.ToString())), attributeDictionary));
+            return viewModelAttributes;
+        }
+
+        public IEnumerable<IInstrumentPanelsTierTwoListItem> CreateTierTwoListItems(ITierTwoSettingsPanelBuilder tierTwoSettingsPanelBuilder, Dictionary<string, IDriverAttribute> attributeDictionary, Dictionary<string, IRepeatedAttributesCollection> attributeCollectionDictionary)
+        {
+            // The list is built when the tier-2 item asks for it.
+            ViewModelAttributeListCreatorDelegate attributeListCreator = () =>
+            {
+                var viewModelAttributes = new List<IViewModelAttribute>();
+                var rbwSectionAttributes = new List<IViewModelAttribute>();
+                rbwSectionAttributes.AddRange(tierTwoSettingsPanelBuilder.CreateAutoCompositeViewModelAttributes(attributeDictionary, _tier2RBWTagsWithAutoSwitch));
+                rbwSectionAttributes.AddRange(tierTwoSettingsPanelBuilder.CreateViewModelAttributesFromTags(EnumerableHelper.ToEnumerable(AttributeTag.CHP_RBWFilter_Type.ToString()), attributeDictionary));
+                viewModelAttributes.AddRange(tierTwoSettingsPanelBuilder.CreateGroupWithAttributes(RBWGroup, rbwSectionAttributes));
+                var sweepAttributes = tierTwoSettingsPanelBuilder.CreateAutoCompositeViewModelAttributes(attributeDictionary, _sweepTimeTagsWithAutoSwitch);
+                viewModelAttributes.AddRange(tierTwoSettingsPanelBuilder.CreateGroupWithAttributes(SweepTimeGroup, sweepAttributes));
+                viewModelAttributes.AddRange(tierTwoSettingsPanelBuilder.CreateGroupViewModelAttributes(attributeDictionary, _tier2TagsByGroup));
+                return viewModelAttributes;
+            };
+            return new IInstrumentPanelsTierTwoListItem[]
+            {
+                InstrumentPanelsTierTwoListItemFactory.CreateInstrumentPanelsTierTwoListItem(Strings.CHP, Measurement.MeasurementName, attributeListCreator)
+            };
+        }
+    }
+}
