@@ -42,33 +42,28 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
 
         string Identifier { get; }
 
-        IReadOnlyList<IRepeatedAttributesCollection> RepeatedAttributesCollections { get; }
-
         IEnumerable<IViewModelAttribute> CreateViewModelAttributes();
     }
 
     public static class InstrumentPanelsTierTwoListItemFactory
     {
         public static IInstrumentPanelsTierTwoListItem CreateInstrumentPanelsTierTwoListItem(string title, string identifier, ViewModelAttributeListCreatorDelegate viewModelAttributeListCreator) =>
-            new InstrumentPanelsTierTwoListItem(title, identifier, new List<IRepeatedAttributesCollection>(), viewModelAttributeListCreator);
+            new InstrumentPanelsTierTwoListItem(title, identifier, viewModelAttributeListCreator);
 
-        internal sealed class InstrumentPanelsTierTwoListItem : IInstrumentPanelsTierTwoListItem
+        private sealed class InstrumentPanelsTierTwoListItem : IInstrumentPanelsTierTwoListItem
         {
             private readonly ViewModelAttributeListCreatorDelegate _viewModelAttributeListCreator;
 
-            public InstrumentPanelsTierTwoListItem(string title, string identifier, IReadOnlyList<IRepeatedAttributesCollection> repeatedAttributesCollections, ViewModelAttributeListCreatorDelegate viewModelAttributeListCreator)
+            public InstrumentPanelsTierTwoListItem(string title, string identifier, ViewModelAttributeListCreatorDelegate viewModelAttributeListCreator)
             {
                 Title = title;
                 Identifier = identifier;
-                RepeatedAttributesCollections = repeatedAttributesCollections;
                 _viewModelAttributeListCreator = viewModelAttributeListCreator;
             }
 
             public string Title { get; }
 
             public string Identifier { get; }
-
-            public IReadOnlyList<IRepeatedAttributesCollection> RepeatedAttributesCollections { get; }
 
             public IEnumerable<IViewModelAttribute> CreateViewModelAttributes() => _viewModelAttributeListCreator();
         }
@@ -135,7 +130,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
         }
 
         public IInstrumentPanelsTierTwoListItem CreateRepeatedCapabilityUI(string title, string identifier, List<IRepeatedAttributesCollection> repeatedAttributesCollections, ViewModelAttributeListCreatorDelegate viewModelAttributeListCreator) =>
-            new InstrumentPanelsTierTwoListItemFactory.InstrumentPanelsTierTwoListItem(title, identifier, repeatedAttributesCollections, viewModelAttributeListCreator);
+            InstrumentPanelsTierTwoListItemFactory.CreateInstrumentPanelsTierTwoListItem(title, identifier, viewModelAttributeListCreator);
 
         private static IViewModelAttribute Item(IDriverAttribute attribute) =>
             new ViewModelAttribute(attribute.DisplayName, attribute, Array.Empty<IViewModelAttribute>());

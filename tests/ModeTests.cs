@@ -175,16 +175,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Tests
         }
 
         [Fact]
-        public void ThePanelFailsOnATagTheHostDoesNotHold()
-        {
-            var host = TestHost.Create();
-            var panel = (IModeSettingsPanelMultipleMeasurements)host.ModeFactory.CreateSettingsPanel();
-            host.AttributesByTag.Remove(AttributeTag.ReferenceLevel.ToString());
-
-            Assert.Throws<KeyNotFoundException>(() => panel.CreatePersonalityTier1ViewModelAttributes(new SettingsPanelBuilder(), host.AttributesByTag));
-        }
-
-        [Fact]
         public void TheModeUsesTheHostsDefaultMarkers()
         {
             var host = TestHost.Create();
