@@ -48,9 +48,6 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
             enabled = IsEnabled(values);
         }
 
-        public override IEnumerable<IDriverAttribute> GetAttributesCausingVisibilityChange(IEnumerable<IDriverAttribute> attributes) =>
-            _tags.Select(tag => attributes.GetAttributeFromTag(tag)).ToList();
-
         protected virtual bool IsVisible(object[] values) => true;
 
         protected virtual bool IsEnabled(object[] values) => true;
