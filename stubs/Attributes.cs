@@ -158,7 +158,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
 
         string Folder { get; }
 
-        /// <summary>The host's identifier; the driver's own id for all but the measurement-enabled attributes.</summary>
+        /// <summary>The host's identifier; the driver's own id too.</summary>
         int Identifier { get; }
 
         int RFmxId { get; }

@@ -34,6 +34,8 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Tests
             var host = TestHost.Create();
 
             Assert.Equal(_identifiersByName.OrderBy(pair => pair.Key), host.Measurements.Select(measurement => KeyValuePair.Create(measurement.Name, measurement.MeasurementEnabledAttribute.Identifier)).OrderBy(pair => pair.Key));
+            // No other attribute, All Traces Enabled included, writes the driver's enabled attribute.
+            Assert.All(host.Measurements, measurement => Assert.Single(host.Attributes, attribute => attribute.RFmxId == measurement.MeasurementEnabledAttribute.RFmxId));
         }
 
         [Fact]

@@ -20,7 +20,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Acp.Internal
 			// that always holds "TDSCDMASignal" at index 0, followed by its description, tag,
 			// folder and state checker, so only the fields after those differ from one line to the
 			// next.
-			attributes.Add(CreateMeasurementEnabledAttribute(AttributeAccess.ReadWrite, UpdateBehavior.Lock, Measurement.MeasurementEnabledAttributeIdentifier, 7344161, new Dictionary<string, int> {{"TDSCDMASignal", 0} }, true, isUserManagedInput: false, Measurement.MeasurementName, AttributeTag.ACP_MeasurementEnabled.ToString(), MeasurementFolder, new DefaultStateChecker(), isInStack: true));
+			attributes.Add(CreateMeasurementEnabledAttribute(AttributeAccess.ReadWrite, UpdateBehavior.Lock, Measurement.MeasurementEnabledAttributeIdentifier, 7344128, new Dictionary<string, int> {{"TDSCDMASignal", 0} }, true, isUserManagedInput: false, Measurement.MeasurementName, AttributeTag.ACP_MeasurementEnabled.ToString(), MeasurementFolder, new DefaultStateChecker(), isInStack: true));
 			// The number of offsets may be set to zero, which leaves only the carrier to be
 			// measured, and the call's final true argument lets a requested value be coerced to
 			// one the range allows instead of being rejected.
@@ -72,8 +72,8 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Acp.Internal
 			// at 0, which matches the default overlap mode of Disabled.
 			attributes.Add(CreateDoubleAttribute(AttributeAccess.ReadOnly, UpdateBehavior.Lock, 7344186, new Dictionary<string, int> {{"TDSCDMASignal", 0} }, true, isUserManagedInput: false, "FFT Overlap", AttributeTag.ACP_FFT_Overlap.ToString(), MeasurementFolder, new DefaultStateChecker(), isInStack: true, defaultValue: 0, unitsChecker: new DefaultMetricUnitsChecker(Units.Percentage), rangeChecker: new DefaultDoubleRangeChecker(0, 100), doubleFormatter: new PercentageFormatter()));
 				
-			// This boolean reuses the ID 7344161, which also belongs to the measurement-enabled
-			// attribute above, so any lookup by ID cannot tell the two apart.
+			// This boolean has its own ID, 7344161, apart from the measurement-enabled attribute
+			// above.
 			attributes.Add(CreateBooleanAttribute(AttributeAccess.ReadWrite, UpdateBehavior.Lock, 7344161, new Dictionary<string, int> {{"TDSCDMASignal", 0} }, true, isUserManagedInput: false, "All Traces Enabled", AttributeTag.ACP_AllTracesEnabled.ToString(), MeasurementFolder, new DefaultStateChecker(), defaultValue: true, isInStack: true));
 			// The analysis thread count is limited to between 1 and 10.
 			attributes.Add(CreateIntegerAttribute(AttributeAccess.ReadWrite, UpdateBehavior.Lock, 7344148, new Dictionary<string, int> { { "TDSCDMASignal", 0 } }, true, isUserManagedInput: false, description: "Number of Analysis Threads", attributeTag: AttributeTag.ACP_NumberofAnalysisThreads.ToString(), attributeFolder: MeasurementFolder, stateChecker: new DefaultStateChecker(), defaultValue: 1, unitsChecker: new DefaultMetricUnitsChecker(Units.None), rangeChecker: new DefaultIntegerRangeChecker(1, 10), isInStack: true));

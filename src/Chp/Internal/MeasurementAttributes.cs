@@ -24,7 +24,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Chp.Internal
                     AttributeAccess.ReadWrite,
                     UpdateBehavior.ReusePhysicalLayer,
                     Measurement.MeasurementEnabledAttributeIdentifier,
-                    7352340,
+                    7352320,
                     new Dictionary<string, int>() { { "TDSCDMASignal", 0 } },
                     true,
                     false,

@@ -19,13 +19,12 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.ModAcc.Internal
             // caller.
             var attributeCreationInfo = new List<IDriverAttribute>();
             // The identifier comes from Measurement, so the factory, the measurement and this
-            // attribute all agree on it. As in the sibling measurements, the second id is the one
-            // of the all-traces switch below.
+            // attribute all agree on it, and it is the driver id too.
             attributeCreationInfo.Add(AttributeFactory.CreateMeasurementEnabledAttribute(
                     AttributeAccess.ReadWrite,
                     UpdateBehavior.ReusePhysicalLayer,
                     Measurement.MeasurementEnabledAttributeIdentifier,
-                    7409678,
+                    7409664,
                     new Dictionary<string, int>() { { "TDSCDMASignal", 0 } },
                     true,
                     false,

@@ -18,7 +18,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Obw.Internal
             var driverAttributes = new List<IDriverAttribute>();
             // Enabling this attribute is what switches OBW on. The result checkers and the trace
             // checker look this tag up, so its tag string must stay stable.
-            driverAttributes.Add(AttributeFactory.CreateMeasurementEnabledAttribute(AttributeAccess.Private, UpdateBehavior.PulledByPerformMeasurement, Measurement.MeasurementEnabledAttributeIdentifier, 7364626, new Dictionary<string, int>
+            driverAttributes.Add(AttributeFactory.CreateMeasurementEnabledAttribute(AttributeAccess.Private, UpdateBehavior.PulledByPerformMeasurement, Measurement.MeasurementEnabledAttributeIdentifier, 7364608, new Dictionary<string, int>
             {
                 { "TDSCDMASignal", 0 }
             }, true, false, Measurement.MeasurementName, AttributeTag.OBW_MeasurementEnabled.ToString(), MeasurementFolder, new DefaultStateChecker(), false));

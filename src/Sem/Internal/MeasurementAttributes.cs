@@ -32,7 +32,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Sem.Internal
                 accessFlags: AttributeAccess.ReadWrite,
                 updateBehavior: UpdateBehavior.AffectsWaveformAcquisition,
                 identifier: Internal.Measurement.MeasurementEnabledAttributeIdentifier,
-                rfmxId: 7372839,
+                rfmxId: 7372800,
                 modeIdsToRfmxSessionInstanceId: new Dictionary<string, int> { { "TDSCDMASignal", 0 } },
                 isOptional: true,
                 isComposite: false,
@@ -129,8 +129,8 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Sem.Internal
                 defaultRfmxValue: 0,
                 isInputField: true,
                 isAdvanced: false));
-            // This attribute uses the same rfmxId, 7372839, as the measurement enabled attribute
-            // above, but it carries its own tag.
+            // This attribute has its own rfmxId, 7372839, apart from the measurement enabled
+            // attribute above.
             attributes.Add(AttributeFactory.CreateBooleanAttribute(
                 accessFlags: AttributeAccess.ReadWrite,
                 updateBehavior: UpdateBehavior.AffectsWaveformAcquisition,
